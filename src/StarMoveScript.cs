@@ -18,7 +18,9 @@ public class starMoveScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (Input.GetMouseButtonUp(0))
+        // A touch ends without a mouse release, so the star is also dropped once no pointer is
+        // down; otherwise it would follow screen point (0, 0).
+        if (Input.GetMouseButtonUp(0) || (Input.touchCount == 0 && !Input.GetMouseButton(0)))
         {
             // The preview lines are drawn only on the first release.
             if (onceBaseLine)

@@ -150,8 +150,7 @@ public class touchManager : MonoBehaviour
                     }
                 }
 
-                // Places the star at the mouse position, not at the touch.
-                Vector3 objectPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                Vector3 objectPos = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
                 GameObject starParent = Instantiate(star, new Vector3(objectPos.x, objectPos.y, 5), Quaternion.identity) as GameObject;
 
                 // After the last allowed star is placed, the spread starts and further placement

@@ -30,6 +30,7 @@ public class indicateCapturePercent : MonoBehaviour
         colorsCapturePoint = new List<int>();
         indicateTexts = new List<Text>();
         capturePointsColor = new List<Color>();
+        captureGraphs = new List<GameObject>();
         planetCount = GameObject.FindGameObjectsWithTag("planet").Length;
         planetCount += GameObject.FindGameObjectsWithTag("capturePoint").Length;
         planetCount += GameObject.FindGameObjectsWithTag("switchNode").Length;

@@ -11,6 +11,7 @@ public class touchSoundScript: MonoBehaviour
         GetComponent<AudioSource>().volume = settingManager.AFXVolume;
 
         GetComponent<soundFade>().SoundDown();
+        StartCoroutine(destroyThis());
     }
 
     IEnumerator destroyThis()
