@@ -12,6 +12,9 @@ public class touchManager : MonoBehaviour
     void Start()
     {
         touchRestricted = false;
+        // A stage left by Backspace or the back button leaves its nodes subscribed.
+        lightCalculateScript.nextTurn = null;
+        lightCalculateScript.endTurn = null;
         if (SceneManager.GetActiveScene().name != "makeMapScene")
         {
             saveLoadManager.LoadMapData(saveLoadManager.loadingStageNumber);

@@ -158,12 +158,10 @@ public class JobTests : GameTest
         Do("click 1110 540", "press start", "wait 1.2");
         Assert.True(startTheGameButton.isGameStarted && Spreading());
 
-        lightCalculateScript.nextTurn = lightCalculateScript.endTurn = null;
         Play(1);
         Do("click 510 540", "click 810 540", "click 1110 540", "key Space", "wait 1.2");
         Assert.True(Spreading());
 
-        lightCalculateScript.nextTurn = lightCalculateScript.endTurn = null;
         Play(1);
         Do("click 510 540", "click 810 540", "touch 1110 540", "wait 1.2");
         Assert.True(Spreading());
@@ -210,9 +208,14 @@ public class JobTests : GameTest
         Assert.Empty(PlayerStars());
         Assert.Equal("gameScene", Scene);
 
-        Do("key Backspace", "wait 1");
+        Do("click 510 540", "click 810 540", "click 1110 540", "key Space", "wait 0.5", "key Backspace", "wait 1");
         Assert.Equal("stageScene", Scene);
         Assert.Equal(stageNameAnimation.names[0], TextOf("StagenameText"));
+
+        Play(1);
+        Do("click 60 40", "click 60 40", "click 60 40", "key Space", "wait 2");
+        Assert.DoesNotContain(GameObject.FindGameObjectsWithTag("planet"), p => Emission(p).Equals(Game.playerColor));
+        Assert.Equal(2, Camera.main.GetComponent<indicateCapturePercent>().GetColorsCapturePoint().Sum());
     }
 
     [Fact]

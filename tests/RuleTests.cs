@@ -120,7 +120,6 @@ public class RuleTests : GameTest
         Assert.Equal(Game.playerColor, Emission(At("planet", -6, 0)));
         Assert.All(GameObject.FindGameObjectsWithTag("onoffNode"), node => Assert.Equal(new Color(0.3f, 0.3f, 0.3f), Emission(node)));
 
-        lightCalculateScript.nextTurn = lightCalculateScript.endTurn = null;
         Play(3);
         Do("click 510 540", "click 810 540", "click 1110 540", "key Space", "wait 2.5");
         Assert.All(GameObject.FindGameObjectsWithTag("onoffNode"), node => Assert.True(node.GetComponent<onoffNodeScript>().isOn));
