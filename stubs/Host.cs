@@ -45,12 +45,15 @@ namespace UnityEngine
 
         public static void Key(KeyCode key) { Input.nextKeys.Add(key); }
 
-        /// Calls a UI handler between frames, as an event trigger would; an exception is logged
-        /// and counted like a callback's.
+        /// Calls a UI handler in the next frame, after the Start of new components, as the event
+        /// system does from its Update; an exception is logged and counted like a callback's.
         public static void Invoke(string what, Action handler)
         {
-            try { handler(); }
-            catch (Exception e) { Engine.Report(what, e); }
+            Engine.uiEvents += () =>
+            {
+                try { handler(); }
+                catch (Exception e) { Engine.Report(what, e); }
+            };
         }
 
         public static void Frame() { Engine.Frame(); }

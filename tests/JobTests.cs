@@ -97,7 +97,6 @@ public class JobTests : GameTest
     {
         stageManagerScript.stageUnlockStatus[0] = true;
         Host.Load("stageScene");
-        Host.Frame();
         Do("press hardModeButton");
         Assert.True(stageManagerScript.isHardMode);
         Assert.Equal(Red, GameObject.Find("hardModeButton").GetComponent<Image>().color);
@@ -112,7 +111,6 @@ public class JobTests : GameTest
     public void SettingsTogglesAndSlidersChangeAndAreSavedAndBackReturns()
     {
         Host.Load("SettingScene");
-        Host.Frame();
         Do("press vibrateButton", "press lowPerformanceButton", "slide MusicSlider 0.25", "slide EffectSlider 0.5");
         Assert.Equal(Color.grey, GameObject.Find("vibrateButton").GetComponent<Image>().color);
         Assert.Equal(Color.white, GameObject.Find("lowPerformanceButton").GetComponent<Image>().color);
