@@ -138,7 +138,7 @@ public class touchManager : MonoBehaviour
                 GameObject starParent = Instantiate(star, new Vector3(objectPos.x, objectPos.y, 5), Quaternion.identity) as GameObject;
             }
         }
-        if (Input.touchCount > 0)
+        if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)
         {
             if(GameObject.FindGameObjectsWithTag("star").Length <= starCount && !touchRestricted)
             {
@@ -164,6 +164,7 @@ public class touchManager : MonoBehaviour
                     StartCoroutine(oneRoutineCoroutine());
                     drawManager.clearDraw();
                     circlePlanetScript.SetCanMove(false);
+                    startTheGameButton.isGameStarted = true;
                 }
             }
             else

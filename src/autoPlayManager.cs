@@ -8,9 +8,9 @@ public class autoPlayManager : MonoBehaviour {
 	public static Vector3 starPosition = Vector3.zero;
 	public static Vector3 enemyStarPosition = Vector3.zero;
 	/// <summary>
-	/// One slot per enemy position; ChangeMapSeek fills at most these 100.
+	/// One slot per enemy position; ChangeMapSeek fills at most these 121.
 	/// </summary>
-	public static float[] mapPercent = new float[100];
+	public static float[] mapPercent = new float[121];
 	public static int mapSeek = 0;
 	public GameObject planet;
 	public static Vector3[] mapLocation;
@@ -26,7 +26,7 @@ public class autoPlayManager : MonoBehaviour {
 	}
 
 	public static void ChangeMapSeek(){
-		if(mapSeek < 100){
+		if(mapSeek < 121){
 			// Win percentage, e.g. 30 wins and 10 losses give 75. With both counts zero the result
 			// is NaN.
 			mapPercent[mapSeek] = winCount * 100f / ((float)winCount + (float)loseCount);

@@ -2,23 +2,23 @@ using UnityEngine;
 
 //このスクリプトは弾に付いています
 public class collisionTriggerDetector : MonoBehaviour {
-	private bool isTriggered;
+	private int wallsTouched;
 
 	void OnTriggerEnter(Collider col){
 		if(col.tag == "wall"){
-			// A single flag: leaving any wall clears it, even while still inside another.
-			isTriggered = true;
+			// Counted, so leaving one wall while still inside another keeps it set.
+			wallsTouched++;
 		}
 	}
 	
 	void OnTriggerExit(Collider col){
 		if(col.tag == "wall"){
-			isTriggered = false;
+			wallsTouched--;
 		}
 	}
 
 	//外部で触られたときのみ用いる
 	public bool GetIsTriggered() {
-		return isTriggered;
+		return wallsTouched > 0;
 	}
 }

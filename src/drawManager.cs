@@ -116,6 +116,8 @@ public class drawManager : MonoBehaviour {
 	}
 
 	public static void clearDraw(){
+		// Shapes destroyed with their parent are dropped first, as they can no longer be read.
+		lineRenderObjectList.RemoveAll(todel => todel == null);
 		// Removes from a copy while looping over the original, since changing a list inside its
 		// own foreach throws. Shapes with destroyInGame false stay listed.
 		List<GameObject> removeLineObjectList = new List<GameObject>(lineRenderObjectList);

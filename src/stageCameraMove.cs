@@ -108,7 +108,7 @@ public class stageCameraMove : MonoBehaviour
             }
 
             Vector3 now, front;
-            now = new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y, Camera.main.transform.position.z);
+            now = new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y, 0);
             front = prevCameraPosition + (prevMousePosition - now) / sensivity;
             slip = (prevFramePosition - now) / sensivity;
             prevFramePosition = Input.GetTouch(0).position;

@@ -34,11 +34,13 @@ public class stageLockUnlockScript: MonoBehaviour
                     color = new Color(0.4f, 0.4f, 0.4f);
                 }
 
-                // The lookup returns null if no button has that id, and the line drawing needs its
-                // position.
+                // The lookup returns null if no button has that id; such a predecessor gets no link.
                 GameObject prevStage = Camera.main.GetComponent<stageManagerScript>().GetStageButtonObjectById(prevStageIds[i]);
 
-                drawManager.drawLine(0.15f, Vector3.zero, prevStage.transform.position - this.transform.position, color, gameObject, false);
+                if (prevStage != null)
+                {
+                    drawManager.drawLine(0.15f, Vector3.zero, prevStage.transform.position - this.transform.position, color, gameObject, false);
+                }
             }
         }
     }
@@ -96,7 +98,10 @@ public class stageLockUnlockScript: MonoBehaviour
 
                 GameObject prevStage = Camera.main.GetComponent<stageManagerScript>().GetStageButtonObjectById(prevStageIds[i]);
 
-                drawManager.drawLine(0.15f, Vector3.zero, prevStage.transform.position - this.transform.position, color, gameObject, false);
+                if (prevStage != null)
+                {
+                    drawManager.drawLine(0.15f, Vector3.zero, prevStage.transform.position - this.transform.position, color, gameObject, false);
+                }
             }
         }
     }

@@ -1,5 +1,6 @@
-// Stand-in for Unity's object model: Object (with Unity's fake null), GameObject, Component,
-// MonoBehaviour, Transform and coroutines. Engine.cs keeps the scene and runs the frames.
+// Stand-in for Unity's object model: Object (with Unity's fake null), GameObject (GetComponent on a
+// destroyed one throws, as in Unity), Component, MonoBehaviour, Transform and coroutines.
+// Engine.cs keeps the scene and runs the frames.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -75,6 +76,7 @@ namespace UnityEngine
 
         public T GetComponent<T>()
         {
+            if (destroyed) throw new MissingReferenceException("GetComponent on the destroyed GameObject " + name);
             foreach (Component c in components)
             {
                 if (c is T found) return found;
@@ -95,6 +97,11 @@ namespace UnityEngine
         public static GameObject Find(string name) { return Engine.Find(name); }
 
         public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.WithTag(tag); }
+    }
+
+    public class MissingReferenceException : System.Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 
     public class Component : Object

@@ -38,6 +38,7 @@ public class JobTests : GameTest
     {
         stageManagerScript.stageUnlockStatus[0] = true;
         Host.Load("stageScene");
+        GameObject.Find("stage2").GetComponent<stageLockUnlockScript>().prevStageIds[1] = 4;
         Host.Frame();
         Assert.Equal(new[] { Orange, White, Grey }, new[] { "stage1", "stage2", "stage3" }.Select(b => Emission(GameObject.Find(b))));
         Assert.Equal(Orange, Link("stage2"));
@@ -46,6 +47,7 @@ public class JobTests : GameTest
         stageManagerScript.isHardMode = true;
         stageManagerScript.stageHardUnlockStatus[0] = true;
         Host.Load("stageScene");
+        GameObject.Find("stage2").GetComponent<stageLockUnlockScript>().prevStageIds[1] = 4;
         Host.Frame();
         Assert.Equal(new[] { Red, Grey, Grey }, new[] { "stage1", "stage2", "stage3" }.Select(b => Emission(GameObject.Find(b))));
         Assert.Equal(Grey, Link("stage2"));
@@ -139,7 +141,8 @@ public class JobTests : GameTest
 
         Host.Mouse(new Vector2(100, 100), false);
         Do("touch 1110 240", "wait 0.1");
-        Assert.All(PlayerStars().Skip(1), star => Assert.Equal(new Vector3(1.5f, -3, 5), star.transform.position));
+        Assert.Equal(2, PlayerStars().Length);
+        Assert.Equal(new Vector3(1.5f, -3, 5), PlayerStars()[1].transform.position);
     }
 
     static bool Spreading()

@@ -182,6 +182,11 @@ public class RuleTests : GameTest
         Host.Frame();
         Assert.True(circle == null && ellipse == null && triangle == null && diamond != null);
         Assert.Equal(kept + 1, drawManager.lineRenderObjectList.Count);
+
+        UnityEngine.Object.Destroy(parent);
+        Host.Frame();
+        drawManager.clearDraw();
+        Assert.Equal(kept, drawManager.lineRenderObjectList.Count);
     }
 
     [Fact]
@@ -201,16 +206,19 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void ChangeMapSeekStoresTheWinRateAndStopsAfterAHundredMaps()
+    public void ChangeMapSeekStoresTheWinRateForEachOfThe121EnemyPositionsThenStops()
     {
         autoPlayManager.winCount = 3;
         autoPlayManager.loseCount = 1;
         autoPlayManager.ChangeMapSeek();
         Assert.Equal((75f, 0, 0, 1), (autoPlayManager.mapPercent[0], autoPlayManager.winCount, autoPlayManager.loseCount, autoPlayManager.mapSeek));
 
-        autoPlayManager.mapSeek = 100;
+        autoPlayManager.mapSeek = 120;
         autoPlayManager.winCount = 1;
         autoPlayManager.ChangeMapSeek();
-        Assert.Equal((1, 100), (autoPlayManager.winCount, autoPlayManager.mapSeek));
+        Assert.Equal((100f, 0, 121), (autoPlayManager.mapPercent[120], autoPlayManager.winCount, autoPlayManager.mapSeek));
+        autoPlayManager.winCount = 1;
+        autoPlayManager.ChangeMapSeek();
+        Assert.Equal((1, 121), (autoPlayManager.winCount, autoPlayManager.mapSeek));
     }
 }
