@@ -29,7 +29,7 @@ public class autoPlayManager : MonoBehaviour {
 		if(mapSeek < 121){
 			// Win percentage, e.g. 30 wins and 10 losses give 75. With both counts zero the result
 			// is NaN.
-			mapPercent[mapSeek] = winCount * 100f / ((float)winCount + (float)loseCount);
+			mapPercent[mapSeek] = winCount * 100f / (winCount + loseCount);
 			winCount = 0;
 			loseCount = 0;
 			mapSeek++;

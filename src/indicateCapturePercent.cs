@@ -42,7 +42,7 @@ public class indicateCapturePercent : MonoBehaviour
             {
                 starsColor.Add(star.GetComponent<MeshRenderer>().material.GetColor("_EmissionColor"));
                 colorsCapturePoint.Add(0);
-                GameObject uiTextO = Instantiate(uiTextObject, Vector3.zero, Quaternion.identity) as GameObject;
+                GameObject uiTextO = Instantiate(uiTextObject, Vector3.zero, Quaternion.identity);
                 uiTextO.transform.SetParent(GameObject.Find("Canvas").transform);
                 // The texts are stacked 60 px apart from the top of a 1080 px tall layout.
                 uiTextO.transform.position = new Vector2(50, 1080 - 30 - 60 * indicateTexts.Count);
@@ -50,7 +50,7 @@ public class indicateCapturePercent : MonoBehaviour
                 uiTextO.transform.localScale = new Vector2(1, 1);
                 indicateTexts.Add(uiTextO.GetComponent<Text>());
 
-                GameObject captureGraphO = Instantiate(captureGraph, Vector3.zero, Quaternion.identity) as GameObject;
+                GameObject captureGraphO = Instantiate(captureGraph, Vector3.zero, Quaternion.identity);
                 captureGraphO.transform.SetParent(GameObject.Find("Canvas").transform);
                 captureGraphO.transform.localPosition = new Vector2(-960, -540);
                 captureGraphO.transform.localScale = new Vector2(0, 1);
@@ -62,7 +62,7 @@ public class indicateCapturePercent : MonoBehaviour
         {
             float w = Screen.width - 100;
             float h = 100 + 70*i;
-            GameObject cpI = Instantiate(capturePointIndicator, Camera.main.ScreenToWorldPoint(new Vector2(w, h)), Quaternion.Euler(new Vector3(270, 0, 0))) as GameObject;
+            GameObject cpI = Instantiate(capturePointIndicator, Camera.main.ScreenToWorldPoint(new Vector2(w, h)), Quaternion.Euler(new Vector3(270, 0, 0)));
             cpI.transform.position += new Vector3(0, 0, 5);
             capturePointIndicators.Add(cpI);
         }
@@ -133,7 +133,7 @@ public class indicateCapturePercent : MonoBehaviour
                 {
                     // Integer maths, so the value is cut to one decimal. For example, 7 of 30
                     // nodes gives 7000/30 = 233, shown as 23.3%.
-                    indicateTexts[i].text =  ((float)(colorsCapturePoint[i] * 1000 / planetCount)/10f).ToString() + "%";
+                    indicateTexts[i].text =  (colorsCapturePoint[i] * 1000 / planetCount / 10f).ToString() + "%";
                 }
             }
             for(int i = 0; i<capturePointsColor.Count; i++)
@@ -146,7 +146,7 @@ public class indicateCapturePercent : MonoBehaviour
                 float nowX = switchXPos;
                 captureGraphs[i].transform.localPosition = new Vector2(switchXPos - 960, -540);
                 // Each frame the bar closes one tenth of the gap to its share of the nodes.
-                captureGraphs[i].transform.localScale += new Vector3((float)colorsCapturePoint[i] / (float)planetCount - captureGraphs[i].transform.localScale.x, 0, 0) / 10;
+                captureGraphs[i].transform.localScale += new Vector3((float)colorsCapturePoint[i] / planetCount - captureGraphs[i].transform.localScale.x, 0, 0) / 10;
                 // The bars are laid side by side across a 1920 px width. Each text is centred on
                 // its own bar.
                 switchXPos += captureGraphs[i].transform.localScale.x * 1920;

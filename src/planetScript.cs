@@ -126,7 +126,7 @@ public class planetScript : MonoBehaviour
                 }
             }
         }
-        GameObject pl = Instantiate(particleLight, this.transform.position, Quaternion.identity) as GameObject;
+        GameObject pl = Instantiate(particleLight, this.transform.position, Quaternion.identity);
         pl.GetComponent<particleScript>().SetColor(GetComponent<MeshRenderer>().material.GetColor("_EmissionColor"));
         lightCalculateScript.nextTurn -= new lightCalculateScript.nextTurnDelegate(CalcLighting);
     }

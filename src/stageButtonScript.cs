@@ -15,7 +15,7 @@ public class stageButtonScript: MonoBehaviour
 
     public bool prevUnlocked = false;
 
-    private UnityEngine.GameObject[] waves = new UnityEngine.GameObject[4];
+    private GameObject[] waves = new GameObject[4];
 
     private Vector2 originPointerPosition;
 
@@ -25,7 +25,7 @@ public class stageButtonScript: MonoBehaviour
     {
         // Stage 1 has no predecessor, so it is lit white from the start regardless of unlock data.
         if (buttonId == 1){  // first button
-            (gameObject.GetComponent<MeshRenderer>() as Renderer).material.SetColor("_EmissionColor", Color.white);}
+            gameObject.GetComponent<MeshRenderer>().material.SetColor("_EmissionColor", Color.white);}
     }
     
     // Update is called once per frame
@@ -283,11 +283,11 @@ public class stageButtonScript: MonoBehaviour
         prevUnlocked = true;
         if (stageManagerScript.stageUnlockStatus[buttonId - 1])
         {
-            (gameObject.GetComponent<MeshRenderer>() as Renderer).material.SetColor("_EmissionColor", new Color(1f, 0.6413f, 0));
+            gameObject.GetComponent<MeshRenderer>().material.SetColor("_EmissionColor", new Color(1f, 0.6413f, 0));
         }
         else
         {
-            (gameObject.GetComponent<MeshRenderer>() as Renderer).material.SetColor("_EmissionColor", new Color(1f, 1f, 1f));
+            gameObject.GetComponent<MeshRenderer>().material.SetColor("_EmissionColor", new Color(1f, 1f, 1f));
         }
     }
 

@@ -81,10 +81,9 @@ public class stageCameraMove : MonoBehaviour
 
         if (Input.GetMouseButton(0))
         {
-            Vector3 front;
             // The camera offset equals the total pointer travel since the press divided by
             // sensivity. A 140-pixel drag moves it 2 units.
-            front = prevCameraPosition + (prevMousePosition - Input.mousePosition) / sensivity;
+            Vector3 front = prevCameraPosition + (prevMousePosition - Input.mousePosition) / sensivity;
             // Mouse fling speed is a third of touch fling speed for the same per-frame movement.
             slip = (prevFramePosition - Input.mousePosition) / sensivity / 3.0f;
             prevFramePosition = Input.mousePosition;
@@ -107,9 +106,8 @@ public class stageCameraMove : MonoBehaviour
                 touched = true;
             }
 
-            Vector3 now, front;
-            now = new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y, 0);
-            front = prevCameraPosition + (prevMousePosition - now) / sensivity;
+            Vector3 now = new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y, 0);
+            Vector3 front = prevCameraPosition + (prevMousePosition - now) / sensivity;
             slip = (prevFramePosition - now) / sensivity;
             prevFramePosition = Input.GetTouch(0).position;
             Camera.main.transform.position = new Vector3(front.x, front.y, Camera.main.transform.position.z);

@@ -55,11 +55,11 @@ public class stageLockUnlockScript: MonoBehaviour
         {
             if (stageManagerScript.stageHardUnlockStatus[0])
             {
-                (gameObject.GetComponent<MeshRenderer>() as Renderer).material.SetColor("_EmissionColor", new Color(1f, 0f, 0));
+                gameObject.GetComponent<MeshRenderer>().material.SetColor("_EmissionColor", new Color(1f, 0f, 0));
             }
             else
             {
-                (gameObject.GetComponent<MeshRenderer>() as Renderer).material.SetColor("_EmissionColor", new Color(1f, 1f, 1f));
+                gameObject.GetComponent<MeshRenderer>().material.SetColor("_EmissionColor", new Color(1f, 1f, 1f));
             }
             return;
         }
@@ -68,16 +68,16 @@ public class stageLockUnlockScript: MonoBehaviour
         {
             if (stageManagerScript.stageHardUnlockStatus[GetComponent<stageButtonScript>().buttonId - 1] == true)
             {
-                (gameObject.GetComponent<MeshRenderer>() as Renderer).material.SetColor("_EmissionColor", new Color(1f, 0f, 0));
+                gameObject.GetComponent<MeshRenderer>().material.SetColor("_EmissionColor", new Color(1f, 0f, 0));
             }
             else
             {
-                (gameObject.GetComponent<MeshRenderer>() as Renderer).material.SetColor("_EmissionColor", new Color(1f, 1f, 1f));
+                gameObject.GetComponent<MeshRenderer>().material.SetColor("_EmissionColor", new Color(1f, 1f, 1f));
             }
         }
         else
         {
-            (gameObject.GetComponent<MeshRenderer>() as Renderer).material.SetColor("_EmissionColor", new Color(0.4f, 0.4f, 0.4f));
+            gameObject.GetComponent<MeshRenderer>().material.SetColor("_EmissionColor", new Color(0.4f, 0.4f, 0.4f));
         }
 
         Color color = new Color();

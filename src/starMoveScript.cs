@@ -82,8 +82,7 @@ public class starMoveScript : MonoBehaviour
         // mouse position.
         if (!isTouchedReleased)
         {
-            Vector2 v;
-            v = new Vector2();
+            Vector2 v = new Vector2();
             if (Input.touchCount > 0)
             {
                 v = Input.GetTouch(0).position;

@@ -57,7 +57,7 @@ public class starScript : MonoBehaviour
     }
     public void CreateParticles()
     {
-        GameObject pl = Instantiate(particleLight, this.transform.position, Quaternion.identity) as GameObject;
+        GameObject pl = Instantiate(particleLight, this.transform.position, Quaternion.identity);
         pl.GetComponent<particleScript>().SetColor(GetComponent<MeshRenderer>().material.GetColor("_EmissionColor"));
     }
 

@@ -134,8 +134,7 @@ public class touchManager : MonoBehaviour
                     }
                 }
 
-                Vector3 objectPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-                GameObject starParent = Instantiate(star, new Vector3(objectPos.x, objectPos.y, 5), Quaternion.identity) as GameObject;
+                Instantiate(star, new Vector3(preStarPosition.x, preStarPosition.y, 5), Quaternion.identity);
             }
         }
         if (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)
@@ -153,8 +152,7 @@ public class touchManager : MonoBehaviour
                     }
                 }
 
-                Vector3 objectPos = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
-                GameObject starParent = Instantiate(star, new Vector3(objectPos.x, objectPos.y, 5), Quaternion.identity) as GameObject;
+                Instantiate(star, new Vector3(preStarPosition.x, preStarPosition.y, 5), Quaternion.identity);
 
                 // After the last allowed star is placed, the spread starts and further placement
                 // and movement are locked.
