@@ -27,12 +27,12 @@ public class SceneChangeMotionInGame : MonoBehaviour
         }
         else
         {
-            GameObject temp = GameObject.Find("reset");
-            if (temp != null)
+            GameObject resetButton = GameObject.Find("reset");
+            if (resetButton != null)
             {
                 // Without the fade, the reset button is marked ready at once, because
                 // lightInScreenCoroutine never reaches the point that would set it.
-                temp.GetComponent<resetGameButton>().isBloomEnd = true;
+                resetButton.GetComponent<resetGameButton>().isBloomEnd = true;
             }
             noChangeMotion = false;
         }

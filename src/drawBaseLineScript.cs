@@ -8,8 +8,8 @@ public class drawBaseLineScript : MonoBehaviour {
 	void Start () {
 		Color lineColor = new Color(0.3f,0.3f,0.3f);
 		//以下はガイド線を描く処理
-		Collider[] hitCollider = Physics.OverlapSphere(transform.position, 3f);
-		foreach(Collider collider in hitCollider){
+		Collider[] hitColliders = Physics.OverlapSphere(transform.position, 3f);
+		foreach(Collider collider in hitColliders){
 			// Nothing is drawn from a moving planet; the check reads only this object.
 			if(GetComponent<planetScript>() != null && GetComponent<planetScript>().GetIsMoving()){
 				break;
@@ -57,8 +57,8 @@ public class drawBaseLineScript : MonoBehaviour {
 	public void DrawBaseLine(){
 		Color lineColor = new Color(0.3f,0.3f,0.3f);
 		//以下はガイド線を描く処理
-		Collider[] hitCollider = Physics.OverlapSphere(transform.position, 3f);
-		foreach(Collider collider in hitCollider){
+		Collider[] hitColliders = Physics.OverlapSphere(transform.position, 3f);
+		foreach(Collider collider in hitColliders){
 			//自分自身は参照しない
 			if(collider.gameObject == this.gameObject){
 				continue;

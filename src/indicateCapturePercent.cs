@@ -18,7 +18,7 @@ public class indicateCapturePercent : MonoBehaviour
     public List<Color> capturePointsColor;
     public List<GameObject> captureGraphs;
     public int planetCount;
-    bool isSetuped;
+    bool isSetUp;
 
     /// <summary>
     /// Finds the distinct star colours. Each colour gets one counter, one text and one bar, all
@@ -66,7 +66,7 @@ public class indicateCapturePercent : MonoBehaviour
             cpI.transform.position += new Vector3(0, 0, 5);
             capturePointIndicators.Add(cpI);
         }
-        isSetuped = true;
+        isSetUp = true;
     }
 
     /// <summary>
@@ -125,7 +125,7 @@ public class indicateCapturePercent : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(isSetuped)
+        if(isSetUp)
         {
             for (int i = 0; i < indicateTexts.Count; i++)
             {

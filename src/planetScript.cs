@@ -121,8 +121,8 @@ public class planetScript : MonoBehaviour
             {
                 if (col.tag == "planet" || col.tag == "capturePoint" || col.tag == "switchNode" || col.tag == "onoffNode")
                 {
-                    GameObject l = Instantiate(lightingLine, this.transform.position, Quaternion.identity);
-                    StartCoroutine(CreateLineAndAdjustingPositionCoroutine(l, col));
+                    GameObject line = Instantiate(lightingLine, this.transform.position, Quaternion.identity);
+                    StartCoroutine(CreateLineAndAdjustingPositionCoroutine(line, col));
                 }
             }
         }

@@ -33,7 +33,7 @@ public class stageButtonScript: MonoBehaviour
     {
         // Input is only handled for stage 1 or for a stage the unlock table allows; locked buttons
         // ignore taps entirely.
-        if (GetComponent<stageButtonScript>().buttonId == 1){  // first button
+        if (buttonId == 1){  // first button
             touchProcess();
             mouseProcess();}
         else if (stageManagerScript.isHardMode)

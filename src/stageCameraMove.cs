@@ -16,7 +16,7 @@ public class stageCameraMove : MonoBehaviour
     bool touched = false;
     bool isMoving = false, isZoomed = false;
 
-    float sensivity = 70; //감도
+    float sensitivity = 70; //감도
 
     Vector3 prevFramePosition;
 
@@ -82,10 +82,10 @@ public class stageCameraMove : MonoBehaviour
         if (Input.GetMouseButton(0))
         {
             // The camera offset equals the total pointer travel since the press divided by
-            // sensivity. A 140-pixel drag moves it 2 units.
-            Vector3 front = prevCameraPosition + (prevMousePosition - Input.mousePosition) / sensivity;
+            // sensitivity. A 140-pixel drag moves it 2 units.
+            Vector3 front = prevCameraPosition + (prevMousePosition - Input.mousePosition) / sensitivity;
             // Mouse fling speed is a third of touch fling speed for the same per-frame movement.
-            slip = (prevFramePosition - Input.mousePosition) / sensivity / 3.0f;
+            slip = (prevFramePosition - Input.mousePosition) / sensitivity / 3.0f;
             prevFramePosition = Input.mousePosition;
             Camera.main.transform.position = new Vector3(front.x, front.y, Camera.main.transform.position.z);
         }
@@ -107,8 +107,8 @@ public class stageCameraMove : MonoBehaviour
             }
 
             Vector3 now = new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y, 0);
-            Vector3 front = prevCameraPosition + (prevMousePosition - now) / sensivity;
-            slip = (prevFramePosition - now) / sensivity;
+            Vector3 front = prevCameraPosition + (prevMousePosition - now) / sensitivity;
+            slip = (prevFramePosition - now) / sensitivity;
             prevFramePosition = Input.GetTouch(0).position;
             Camera.main.transform.position = new Vector3(front.x, front.y, Camera.main.transform.position.z);
 
@@ -134,7 +134,7 @@ public class stageCameraMove : MonoBehaviour
     {
         if (isMoving == false)
         {
-            StartCoroutine(setCameraSelecetedStageButtonCoroutine(position));
+            StartCoroutine(setCameraSelectedStageButtonCoroutine(position));
         }
     }
 
@@ -155,7 +155,7 @@ public class stageCameraMove : MonoBehaviour
     /// isMoving blocks new zoom requests and button taps until the 0.5s tween has finished, waiting
     /// 0.6s minus one frame.
     /// </summary>
-    private IEnumerator setCameraSelecetedStageButtonCoroutine(Vector3 position)
+    private IEnumerator setCameraSelectedStageButtonCoroutine(Vector3 position)
     {
         isMoving = true;
         isZoomed = true;

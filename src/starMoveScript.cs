@@ -25,7 +25,7 @@ public class starMoveScript : MonoBehaviour
             // The preview lines are drawn only on the first release.
             if (onceBaseLine)
             {
-                Color col = new Color(0.3f, 0.3f, 0.3f);
+                Color lineColor = new Color(0.3f, 0.3f, 0.3f);
                 // The star was dropped where its child trigger overlaps something. The star is
                 // removed and its light is taken out of the next turn.
                 if (transform.GetChild(0).GetComponent<collisionTriggerDetector>().GetIsTriggered())
@@ -35,9 +35,9 @@ public class starMoveScript : MonoBehaviour
                     return;
                 }
                 Collider[] colliders = Physics.OverlapSphere(this.transform.position, 3.0f);
-                foreach (Collider col2 in colliders)
+                foreach (Collider col in colliders)
                 {
-                    Ray ray = new Ray(this.transform.position, col2.transform.position - this.transform.position);
+                    Ray ray = new Ray(this.transform.position, col.transform.position - this.transform.position);
                     RaycastHit rch;
                     bool wallFlag = false;
                     if (Physics.Raycast(ray, out rch))
@@ -49,27 +49,27 @@ public class starMoveScript : MonoBehaviour
                     }
                     if (!wallFlag)
                     {
-                        if (col2.tag == "planet" || col2.tag == "capturePoint" || col2.tag == "onoffNode" || col2.tag == "switchNode")
+                        if (col.tag == "planet" || col.tag == "capturePoint" || col.tag == "onoffNode" || col.tag == "switchNode")
                         {
-                            planetScript ps = col2.GetComponent<planetScript>();
+                            planetScript ps = col.GetComponent<planetScript>();
                             if (ps != null)
                             {
                                 // Nodes that are still moving get no preview line.
                                 if (!ps.GetIsMoving())
                                 {
-                                    GameObject l = Instantiate(baseLine, this.transform.position, Quaternion.identity);
+                                    GameObject baseLineObject = Instantiate(baseLine, this.transform.position, Quaternion.identity);
                                     // The z offset of +1 keeps the preview line behind the nodes.
-                                    l.GetComponent<LineRenderer>().SetPosition(1, col2.transform.position - this.transform.position + new Vector3(0, 0, 1));
-                                    l.GetComponent<LineRenderer>().startColor = col;
-                                    l.GetComponent<LineRenderer>().endColor = col;
+                                    baseLineObject.GetComponent<LineRenderer>().SetPosition(1, col.transform.position - this.transform.position + new Vector3(0, 0, 1));
+                                    baseLineObject.GetComponent<LineRenderer>().startColor = lineColor;
+                                    baseLineObject.GetComponent<LineRenderer>().endColor = lineColor;
                                 }
                             }
                             else
                             {
-                                GameObject l = Instantiate(baseLine, this.transform.position, Quaternion.identity);
-                                l.GetComponent<LineRenderer>().SetPosition(1, col2.transform.position - this.transform.position + new Vector3(0, 0, 1));
-                                l.GetComponent<LineRenderer>().startColor = col;
-                                l.GetComponent<LineRenderer>().endColor = col;
+                                GameObject baseLineObject = Instantiate(baseLine, this.transform.position, Quaternion.identity);
+                                baseLineObject.GetComponent<LineRenderer>().SetPosition(1, col.transform.position - this.transform.position + new Vector3(0, 0, 1));
+                                baseLineObject.GetComponent<LineRenderer>().startColor = lineColor;
+                                baseLineObject.GetComponent<LineRenderer>().endColor = lineColor;
                             }
                         }
                     }
@@ -93,8 +93,8 @@ public class starMoveScript : MonoBehaviour
             }
             v = Camera.main.ScreenToWorldPoint(v);
             Vector3 vec = new Vector3(v.x, v.y, 5);
-            Collider[] collider = Physics.OverlapSphere(vec, 3.0f);
-            foreach (Collider col in collider)
+            Collider[] colliders = Physics.OverlapSphere(vec, 3.0f);
+            foreach (Collider col in colliders)
             {
                 // Another placed star that is not the player's pushes this star out to 3 units
                 // from its centre, so the two stars do not overlap.

@@ -46,8 +46,8 @@ public class starScript : MonoBehaviour
             {
                 if(col.tag == "planet" || col.tag == "capturePoint" || col.tag == "switchNode" || col.tag == "onoffNode")
                 {
-                    GameObject l = Instantiate(lightingLine, this.transform.position, Quaternion.identity);
-                    StartCoroutine(CreateLineAndAdjustingPositionCoroutine(l, col));
+                    GameObject line = Instantiate(lightingLine, this.transform.position, Quaternion.identity);
+                    StartCoroutine(CreateLineAndAdjustingPositionCoroutine(line, col));
                 }
             }
         }

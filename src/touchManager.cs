@@ -124,8 +124,8 @@ public class touchManager : MonoBehaviour
             {
                 Vector3 preStarPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 //3.0fは星の大きさです
-                Collider[] collider = Physics.OverlapSphere(new Vector3(preStarPosition.x, preStarPosition.y, 5), 3.0f);
-                foreach (Collider col in collider)
+                Collider[] colliders = Physics.OverlapSphere(new Vector3(preStarPosition.x, preStarPosition.y, 5), 3.0f);
+                foreach (Collider col in colliders)
                 {
                     // A tap on top of another star that is not the player's places nothing.
                     if (col.tag == "star" && col.transform.parent.tag != "identifyPlayer")
@@ -143,8 +143,8 @@ public class touchManager : MonoBehaviour
             {
                 Vector3 preStarPosition = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
                 //3.0fは星の大きさです
-                Collider[] collider = Physics.OverlapSphere(new Vector3(preStarPosition.x, preStarPosition.y, 5), 3.0f);
-                foreach (Collider col in collider)
+                Collider[] colliders = Physics.OverlapSphere(new Vector3(preStarPosition.x, preStarPosition.y, 5), 3.0f);
+                foreach (Collider col in colliders)
                 {
                     if (col.tag == "star" && col.transform.parent.tag != "identifyPlayer")
                     {
