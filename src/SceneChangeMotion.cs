@@ -33,7 +33,7 @@ public class SceneChangeMotion : MonoBehaviour
     {
         var bloomSetting = profile.bloom.settings;
         bloomSetting.bloom.intensity = maxIntensity;
-        bloomSetting.bloom.threshold = 0f;
+        bloomSetting.bloom.threshold = minGamma;
         profile.bloom.settings = bloomSetting;
     }
 

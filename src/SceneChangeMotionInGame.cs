@@ -50,7 +50,7 @@ public class SceneChangeMotionInGame : MonoBehaviour
     {
         var bloomSetting = profile.bloom.settings;
         bloomSetting.bloom.intensity = maxIntensity;
-        bloomSetting.bloom.threshold = 0f;
+        bloomSetting.bloom.threshold = minGamma;
         profile.bloom.settings = bloomSetting;
     }
 
@@ -78,9 +78,7 @@ public class SceneChangeMotionInGame : MonoBehaviour
 
         settingUpLight();
         gammaChange = (maxGamma - profile.bloom.settings.bloom.threshold) / 60;
-        // Uses 6f literally; this must stay equal to minIntensity or the loop ends before or after
-        // 60 steps.
-        intensityChange = (profile.bloom.settings.bloom.intensity - 6f) / 60;
+        intensityChange = (profile.bloom.settings.bloom.intensity - minIntensity) / 60;
         lightCoroutine = StartCoroutine(lightInScreenCoroutine());
     }
 

@@ -26,7 +26,7 @@ public class autoPlayManager : MonoBehaviour {
 	}
 
 	public static void ChangeMapSeek(){
-		if(mapSeek < 121){
+		if(mapSeek < mapPercent.Length){
 			// Win percentage, e.g. 30 wins and 10 losses give 75. With both counts zero the result
 			// is NaN.
 			mapPercent[mapSeek] = winCount * 100f / (winCount + loseCount);

@@ -37,8 +37,8 @@ public class drawScript : MonoBehaviour {
 		for (int i = 0; i < _seg; i++)
 		{
 			//指定した「rad」の大きさから、指定した「_seg」分の「theta」から配置する座標を計算する
-			circleXpos = Mathf.Cos(0.0174532924f * theta) * rad;
-			circleYpos = Mathf.Sin(0.0174532924f * theta) * rad;
+			circleXpos = Mathf.Cos(Mathf.Deg2Rad * theta) * rad;
+			circleYpos = Mathf.Sin(Mathf.Deg2Rad * theta) * rad;
 			//線を引く始点を中心からの相対座標で指定する
 			line.SetPosition(i, new Vector3(circleXpos, circleYpos, 0f));            
 			theta += (360f / (_seg));
@@ -63,8 +63,8 @@ public class drawScript : MonoBehaviour {
 		for (int i = 0; i < _seg; i++)
 		{
 			//指定した「rad」の大きさから、指定した「_seg」分の「theta」から配置する座標を計算する
-			circleXpos = Mathf.Cos(0.0174532924f * theta) * rad / divCos;
-			circleYpos = Mathf.Sin(0.0174532924f * theta) * rad / divSin;
+			circleXpos = Mathf.Cos(Mathf.Deg2Rad * theta) * rad / divCos;
+			circleYpos = Mathf.Sin(Mathf.Deg2Rad * theta) * rad / divSin;
 			//線を引く始点を中心からの相対座標で指定する
 			line.SetPosition(i, new Vector3(circleXpos, circleYpos, 0f));            
 			theta += (360f / (_seg));

@@ -10,7 +10,7 @@ public class stageNameAnimation : MonoBehaviour
     /// Indexed by stage number minus one, so stage 1 reads names[0]; setUpNames must run before any
     /// lookup or the text is null.
     /// </summary>
-    public static string[] names = new string[500];
+    public static string[] names = new string[stageManagerScript.stageCount];
 
     // Start is called before the first frame update
     void Start()
